@@ -356,10 +356,10 @@ public class showAllUsersCol : MonoBehaviour
         if (w_dis.error == null)
         {
             player = w_dis.text.ToString();
-            // A name that contains a comma would shift every later field by one. display() reads
-            // up to index 58, so a reply with fewer than 59 fields throws partway and leaves the
-            // later slots unchanged.
+            // A name that contains a comma would shift every later field by one. cstats is padded
+            // to the 60 fields that the slots and fight buttons read, so later slots stay empty.
             cstats = player.Split(',');
+            System.Array.Resize(ref cstats, 60);
             display();
         }
         else

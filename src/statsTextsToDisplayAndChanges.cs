@@ -186,10 +186,10 @@ public class statsTextsToDisplayAndChanges : MonoBehaviour {
     /// </summary>
     public bool CanAffordShieldFirst(int price)
     {
-        if (money >= sword1)
+        if (money >= shield1)
         {
             Debug.Log("YOU BOUGHTT IT");
-            money -= sword1;
+            money -= shield1;
             def += 5;
             display();
             return true;
@@ -202,10 +202,10 @@ public class statsTextsToDisplayAndChanges : MonoBehaviour {
 
     public bool CanAffordShieldSecond(int price)
     {
-        if (money >= sword2)
+        if (money >= shield2)
         {
             Debug.Log("YOU BOUGHTT IT");
-            money -= sword2;
+            money -= shield2;
             def += 7;
             display();
             return true;
@@ -217,10 +217,10 @@ public class statsTextsToDisplayAndChanges : MonoBehaviour {
 
     public bool CanAffordShieldThird(int price)
     {
-        if (money >= sword3)
+        if (money >= shield3)
         {
             Debug.Log("YOU BOUGHTT IT");
-            money -= sword3;
+            money -= shield3;
             def += 10;
             display();
             return true;
@@ -232,10 +232,10 @@ public class statsTextsToDisplayAndChanges : MonoBehaviour {
 
     public bool CanAffordShieldFourth(int price)
     {
-        if (level >= 5 && money >= sword4)
+        if (level >= 5 && money >= shield4)
         {
             Debug.Log("YOU BOUGHTT IT");
-            money -= sword4;
+            money -= shield4;
             def += 15;
             display();
 
@@ -248,10 +248,10 @@ public class statsTextsToDisplayAndChanges : MonoBehaviour {
 
     public bool CanAffordShieldFifth(int price)
     {
-        if (level >= 5 && money >= sword5)
+        if (level >= 5 && money >= shield5)
         {
             Debug.Log("YOU BOUGHTT IT");
-            money -= sword5;
+            money -= shield5;
             def += 18;
             display();
             return true;
@@ -262,10 +262,10 @@ public class statsTextsToDisplayAndChanges : MonoBehaviour {
     }
     public bool CanAffordShieldSixth(int price)
     {
-        if (level >= 5 && money >= sword6)
+        if (level >= 5 && money >= shield6)
         {
             Debug.Log("YOU BOUGHTT IT");
-            money -= sword6;
+            money -= shield6;
             def += 20;
             display();
             return true;
@@ -280,7 +280,10 @@ public class statsTextsToDisplayAndChanges : MonoBehaviour {
     public void display()
 
     {
-   
-
+        m_LevelText.text = level.ToString();
+        m_AttackText.text = attack.ToString();
+        m_DefendText.text = def.ToString();
+        m_MoneyText.text = money.ToString();
+        m_HealthText.text = health.ToString();
     }
 }

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Login : MonoBehaviour {
+    public string user;
+}
