@@ -41,5 +41,6 @@ public class displayDataFromPhp : MonoBehaviour {
         {
             Debug.Log(w_user.error);
         }
+        w_user.Dispose();
     }
 }

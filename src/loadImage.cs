@@ -22,6 +22,7 @@ public class loadImage : MonoBehaviour {
 		WWW imgLink = new WWW (urlknight);
 		yield return imgLink;
 		img = imgLink.texture;
+		imgLink.Dispose();
 	}
 	IEnumerator LoadImgSam()
 	{
@@ -29,6 +30,7 @@ public class loadImage : MonoBehaviour {
 		WWW imgLink = new WWW (urlsam);
 		yield return imgLink;
 		img = imgLink.texture;
+		imgLink.Dispose();
 	}
 	void OnGUI()
 	{	

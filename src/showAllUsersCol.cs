@@ -341,6 +341,7 @@ public class showAllUsersCol : MonoBehaviour
             SceneManager.LoadScene("New! 3D - Demo");
 
         }
+        w_fight.Dispose();
 
 
     }
@@ -367,6 +368,7 @@ public class showAllUsersCol : MonoBehaviour
             // Appends rather than assigns, so repeated failures add to the text shown by OnGUI.
             message += "No users";
         }
+        w_dis.Dispose();
     }
 
     /// <summary>

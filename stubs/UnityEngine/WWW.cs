@@ -16,7 +16,7 @@ namespace UnityEngine
         public void AddField(string fieldName, string value) { fields.Add(new(fieldName, value)); }
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new();
         readonly Task request;
@@ -49,5 +49,7 @@ namespace UnityEngine
         public string text { get; private set; }
         public string error { get; private set; }
         public Texture2D texture => new Texture2D(bytes);
+
+        public void Dispose() { bytes = null; text = null; }
     }
 }
