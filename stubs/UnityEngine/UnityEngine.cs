@@ -46,7 +46,7 @@ namespace UnityEngine
         public GameObject gameObject;
 
         // Calls the method of that name on this component, as a click or the engine does.
-        public void SendMessage(string methodName, object value = null) { Engine.Call(this, methodName, value); }
+        public void SendMessage(string methodName) { Engine.Call(this, methodName); }
     }
 
     public class MonoBehaviour : Component
@@ -162,12 +162,12 @@ namespace UnityEngine
             waiting.Add((owner, routine, ready));
         }
 
-        internal static void Call(Component target, string method, object value = null)
+        internal static void Call(Component target, string method)
         {
             MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             try
             {
-                m?.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { value });
+                m?.Invoke(target, new object[m.GetParameters().Length]);
             }
             catch (TargetInvocationException e)
             {
