@@ -54,7 +54,7 @@ public class Example
     public void Click(string line)
     {
         string[] words = line.Split(' ');
-        statsTextsToDisplayAndChanges stats = statsTextsToDisplayAndChanges._INstance;
+        statsTextsToDisplayAndChanges stats = statsTextsToDisplayAndChanges._Instance;
         if (words[0] == "fight") colosseum.SendMessage("fight" + words[1]);
         else if (words[0] == "sword") stats.SendMessage("CanAfford" + tiers[int.Parse(words[1]) - 1]);
         else if (words[0] == "shield") stats.SendMessage("CanAffordShield" + tiers[int.Parse(words[1]) - 1]);
@@ -67,11 +67,11 @@ public class Example
     public void Run()
     {
         do Engine.Frame(); while (!Engine.Idle);
-        foreach (MonoBehaviour script in new MonoBehaviour[] { statsTextsToDisplayAndChanges._INstance, colosseum })
+        foreach (MonoBehaviour script in new MonoBehaviour[] { statsTextsToDisplayAndChanges._Instance, colosseum })
             Console.WriteLine(script.name + ": " + string.Join(" ", script.GetType().GetFields()
                 .Where(f => f.FieldType == typeof(Text) && !string.IsNullOrEmpty(((Text)f.GetValue(script)).text))
                 .Select(f => f.Name + "=" + ((Text)f.GetValue(script)).text)));
-        Console.WriteLine("own warrior: " + string.Join(",", displayDataFromPhp._INstance.stats ?? new string[0]));
+        Console.WriteLine("own warrior: " + string.Join(",", displayDataFromPhp._Instance.stats ?? new string[0]));
         Console.WriteLine("active: " + string.Join(" ", panels.Where(p => p.activeSelf).Select(p => p.name)));
     }
 

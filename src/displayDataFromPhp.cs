@@ -6,18 +6,18 @@ using System.Collections;
 /// instance is kept across scenes; the colosseum compares warriorname and updates stats.
 /// </summary>
 public class displayDataFromPhp : MonoBehaviour {
-    public static displayDataFromPhp _INstance;
+    public static displayDataFromPhp _Instance;
     public string[] stats;
     public string warriorname;
     string url = "http://game-server.example/CodeIgniterUnity/index.php/Users/guser";
 
     void Awake () {
-        if (_INstance == null)
+        if (_Instance == null)
         {
-            _INstance = this;
+            _Instance = this;
             DontDestroyOnLoad(this.gameObject);
         }
-        else if (_INstance != this)
+        else if (_Instance != this)
         {
             Destroy(this.gameObject);
         }

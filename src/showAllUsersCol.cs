@@ -111,7 +111,7 @@ public class showAllUsersCol : MonoBehaviour
     /// </summary>
     public void fight1()
     {
-        if (displayDataFromPhp._INstance.warriorname != cstats[0])
+        if (displayDataFromPhp._Instance.warriorname != cstats[0])
         {
             WWWForm fighter = new WWWForm();
             fighter.AddField("user", internetCalls._Instance.LoggedInUsername);
@@ -135,7 +135,7 @@ public class showAllUsersCol : MonoBehaviour
     /// </summary>
     public void fight2()
     {
-        if (displayDataFromPhp._INstance.warriorname != cstats[6])
+        if (displayDataFromPhp._Instance.warriorname != cstats[6])
         {
             WWWForm fighter = new WWWForm();
             fighter.AddField("user", internetCalls._Instance.LoggedInUsername);
@@ -155,7 +155,7 @@ public class showAllUsersCol : MonoBehaviour
 
     public void fight3()
     {
-        if (displayDataFromPhp._INstance.warriorname != cstats[12])
+        if (displayDataFromPhp._Instance.warriorname != cstats[12])
         {
             WWWForm fighter = new WWWForm();
             fighter.AddField("user", internetCalls._Instance.LoggedInUsername);
@@ -174,7 +174,7 @@ public class showAllUsersCol : MonoBehaviour
 
     public void fight4()
     {
-        if (displayDataFromPhp._INstance.warriorname != cstats[18])
+        if (displayDataFromPhp._Instance.warriorname != cstats[18])
         {
             WWWForm fighter = new WWWForm();
             fighter.AddField("user", internetCalls._Instance.LoggedInUsername);
@@ -195,7 +195,7 @@ public class showAllUsersCol : MonoBehaviour
 
     public void fight5()
     {
-        if (displayDataFromPhp._INstance.warriorname != cstats[24])
+        if (displayDataFromPhp._Instance.warriorname != cstats[24])
         {
             WWWForm fighter = new WWWForm();
             fighter.AddField("user", internetCalls._Instance.LoggedInUsername);
@@ -213,7 +213,7 @@ public class showAllUsersCol : MonoBehaviour
 
     public void fight6()
     {
-        if (displayDataFromPhp._INstance.warriorname != cstats[30])
+        if (displayDataFromPhp._Instance.warriorname != cstats[30])
         {
             WWWForm fighter = new WWWForm();
             fighter.AddField("user", internetCalls._Instance.LoggedInUsername);
@@ -231,7 +231,7 @@ public class showAllUsersCol : MonoBehaviour
 
     public void fight7()
     {
-        if (displayDataFromPhp._INstance.warriorname != cstats[36])
+        if (displayDataFromPhp._Instance.warriorname != cstats[36])
         {
             WWWForm fighter = new WWWForm();
             fighter.AddField("user", internetCalls._Instance.LoggedInUsername);
@@ -249,7 +249,7 @@ public class showAllUsersCol : MonoBehaviour
 
     public void fight8()
     {
-        if (displayDataFromPhp._INstance.warriorname != cstats[42])
+        if (displayDataFromPhp._Instance.warriorname != cstats[42])
         {
             WWWForm fighter = new WWWForm();
             fighter.AddField("user", internetCalls._Instance.LoggedInUsername);
@@ -269,7 +269,7 @@ public class showAllUsersCol : MonoBehaviour
 
     public void fight9()
     {
-        if (displayDataFromPhp._INstance.warriorname != cstats[48])
+        if (displayDataFromPhp._Instance.warriorname != cstats[48])
         {
             WWWForm fighter = new WWWForm();
             fighter.AddField("user", internetCalls._Instance.LoggedInUsername);
@@ -288,7 +288,7 @@ public class showAllUsersCol : MonoBehaviour
 
     public void fight10()
     {
-        if (displayDataFromPhp._INstance.warriorname != cstats[54])
+        if (displayDataFromPhp._Instance.warriorname != cstats[54])
         {
             WWWForm fighter = new WWWForm();
             fighter.AddField("user", internetCalls._Instance.LoggedInUsername);
@@ -328,9 +328,9 @@ public class showAllUsersCol : MonoBehaviour
 
             // Reply fields 1, 2 and 0 overwrite entries 4, 5 and 1 of the shared stats array, in
             // that mapping.
-            displayDataFromPhp._INstance.stats[4] = users[1];
-            displayDataFromPhp._INstance.stats[5] = users[2];
-            displayDataFromPhp._INstance.stats[1] = users[0];
+            displayDataFromPhp._Instance.stats[4] = users[1];
+            displayDataFromPhp._Instance.stats[5] = users[2];
+            displayDataFromPhp._Instance.stats[1] = users[0];
             SceneManager.LoadScene("New! 3D - Demo");
 
         }

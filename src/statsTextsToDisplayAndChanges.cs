@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// swords and shields with coins.
 /// </summary>
 public class statsTextsToDisplayAndChanges : MonoBehaviour {
-    public static statsTextsToDisplayAndChanges _INstance;
+    public static statsTextsToDisplayAndChanges _Instance;
     private buyWeapons bw;
     public Text m_LevelText;
     public Text m_AttackText;
@@ -47,14 +47,14 @@ public class statsTextsToDisplayAndChanges : MonoBehaviour {
         // Only the first instance is kept and carried across scene loads. Later copies destroy
         // their own object, though display() still runs on them because Destroy takes effect at
         // the end of the frame.
-        if (_INstance == null)
+        if (_Instance == null)
         {
 
-            _INstance = this;
+            _Instance = this;
             DontDestroyOnLoad(this.gameObject);
         _Manager = GameObject.Find("playerStats");
         }
-        else if (_INstance != this)
+        else if (_Instance != this)
         {
             Destroy(this.gameObject);
         }

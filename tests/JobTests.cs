@@ -22,8 +22,8 @@ public class JobTests : IDisposable
         Engine.objects.ForEach(o => UnityEngine.Object.Destroy(o));
         Engine.Frame();
         internetCalls._Instance = null;
-        displayDataFromPhp._INstance = null;
-        statsTextsToDisplayAndChanges._INstance = null;
+        displayDataFromPhp._Instance = null;
+        statsTextsToDisplayAndChanges._Instance = null;
         TcpListener probe = new(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -53,7 +53,7 @@ public class JobTests : IDisposable
         return game;
     }
 
-    static statsTextsToDisplayAndChanges Stats => statsTextsToDisplayAndChanges._INstance;
+    static statsTextsToDisplayAndChanges Stats => statsTextsToDisplayAndChanges._Instance;
 
     [Theory]
     [InlineData(true, "64x96")]
@@ -105,8 +105,8 @@ public class JobTests : IDisposable
     public void OwnWarriorIsFetched()
     {
         Play();
-        Assert.Equal("Leonidas,3,12,10,1000,500", string.Join(",", displayDataFromPhp._INstance.stats));
-        Assert.Equal("Leonidas", displayDataFromPhp._INstance.warriorname);
+        Assert.Equal("Leonidas,3,12,10,1000,500", string.Join(",", displayDataFromPhp._Instance.stats));
+        Assert.Equal("Leonidas", displayDataFromPhp._Instance.warriorname);
     }
 
     [Fact]
@@ -129,7 +129,7 @@ public class JobTests : IDisposable
         game.Run();
         Assert.True(game.colosseum.defeat.activeSelf);
         Assert.False(game.colosseum.victory.activeSelf);
-        Assert.Equal("Leonidas,3,12,10,1000,500", string.Join(",", displayDataFromPhp._INstance.stats));
+        Assert.Equal("Leonidas,3,12,10,1000,500", string.Join(",", displayDataFromPhp._Instance.stats));
         Assert.Contains("LoadScene: New! 3D - Demo", console.ToString());
     }
 
@@ -139,7 +139,7 @@ public class JobTests : IDisposable
         Example game = PlayAndClick("fight 4", "fight 4", "fight 4");
         Assert.True(game.colosseum.victory.activeSelf);
         Assert.False(game.colosseum.defeat.activeSelf);
-        Assert.Equal("Leonidas,4,12,10,1200,600", string.Join(",", displayDataFromPhp._INstance.stats));
+        Assert.Equal("Leonidas,4,12,10,1200,600", string.Join(",", displayDataFromPhp._Instance.stats));
         Assert.Contains("LoadScene: New! 3D - Demo", console.ToString());
     }
 
