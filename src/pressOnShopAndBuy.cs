@@ -8,9 +8,8 @@ public class pressOnShopAndBuy : MonoBehaviour
 		// Runs on every GUI event, so deactivated objects are re-enabled.
 		foreach (GameObject o in objects) 
 		{		
-			bool active = true;
-			if (active != o.activeSelf)
-				o.SetActive (active);
+			if (!o.activeSelf)
+				o.SetActive (true);
 		}
 	}
 }

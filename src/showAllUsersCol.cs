@@ -74,7 +74,6 @@ public class showAllUsersCol : MonoBehaviour
     public int attack;
     public int def;
 
-    private string player;
     /// <summary>
     /// The reply is split into six fields per warrior: name, level, attack, defence, health, then
     /// the value sent as opponent. Warrior n (counting from 0) starts at index 6n, so the fourth
@@ -320,7 +319,7 @@ public class showAllUsersCol : MonoBehaviour
             victory.SetActive(true);
             // The reply text is kept before the wait, so the split below works on the reply as it
             // was received.
-            answer = w_fight.text.ToString();
+            answer = w_fight.text;
             yield return new WaitForSeconds(3f);
             // The reply must hold at least three comma fields. With fewer, indexing throws and the
             // scene is never loaded.
@@ -356,10 +355,9 @@ public class showAllUsersCol : MonoBehaviour
         yield return w_dis;
         if (w_dis.error == null)
         {
-            player = w_dis.text.ToString();
             // A name that contains a comma would shift every later field by one. cstats is padded
             // to the 60 fields that the slots and fight buttons read, so later slots stay empty.
-            cstats = player.Split(',');
+            cstats = w_dis.text.Split(',');
             System.Array.Resize(ref cstats, 60);
             display();
         }
