@@ -81,7 +81,7 @@ public class showAllUsersCol : MonoBehaviour
     /// </summary>
     private string[] cstats;
     private string answer;
-    private string[] users;
+    private string[] newStats;
 
     public GameObject victory;
     public GameObject defeat;
@@ -323,13 +323,13 @@ public class showAllUsersCol : MonoBehaviour
             yield return new WaitForSeconds(3f);
             // The reply must hold at least three comma fields. With fewer, indexing throws and the
             // scene is never loaded.
-            users = answer.Split(',');
+            newStats = answer.Split(',');
 
             // Reply fields 1, 2 and 0 overwrite entries 4, 5 and 1 of the shared stats array, in
             // that mapping.
-            displayDataFromPhp._Instance.stats[4] = users[1];
-            displayDataFromPhp._Instance.stats[5] = users[2];
-            displayDataFromPhp._Instance.stats[1] = users[0];
+            displayDataFromPhp._Instance.stats[4] = newStats[1];
+            displayDataFromPhp._Instance.stats[5] = newStats[2];
+            displayDataFromPhp._Instance.stats[1] = newStats[0];
             SceneManager.LoadScene("New! 3D - Demo");
 
         }
